@@ -1,0 +1,6 @@
+CREATE TABLE Logins (Id INTEGER PRIMARY KEY, FirstName TEXT, LastName TEXT, Email TEXT, Password TEXT);
+CREATE TABLE Cities (Id INTEGER PRIMARY KEY, Name TEXT);
+CREATE TABLE Hotels (Id INTEGER PRIMARY KEY, C_Id INTEGER NOT NULL REFERENCES Cities(Id), Name TEXT, "View" TEXT, Address TEXT, Distance TEXT, Price TEXT);
+CREATE TABLE Bookings (Id INTEGER PRIMARY KEY, C_Id INTEGER NOT NULL, H_Id INTEGER NOT NULL, Member_Capacity TEXT, Booking_Type TEXT, Booking_Date TEXT, CheckIn_Date TEXT, CheckOut_Date TEXT);
+CREATE TABLE Contacts (Id INTEGER PRIMARY KEY, L_Id INTEGER NOT NULL REFERENCES Logins(Id), B_Id INTEGER NOT NULL, Name TEXT, Email TEXT, Telephone TEXT, Message TEXT);
+INSERT INTO Cities (Name) VALUES ('Paris'), ('Rome'), ('Vienna');
