@@ -39,6 +39,7 @@ namespace MvcApplication1.Controllers
             return RedirectToAction("index");
         }
 
+        [ValidateInput(false)]
         public ActionResult Return() {
             string email = Request["email"];
             string pass = Request["password"];
