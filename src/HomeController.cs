@@ -10,6 +10,10 @@ namespace MvcApplication1.Controllers
     {
         Database1Entities12 db = new Database1Entities12();
 
+        protected override void OnActionExecuting(ActionExecutingContext context) {
+            if (Session["Admin"] == null && "admin AddHotel account2 account3 Reserve2 Delete4 Edit Delete Delete2 Remove Update Hotels".Split().Contains(context.ActionDescriptor.ActionName)) context.Result = RedirectToAction("login");
+        }
+
         public ActionResult account() {
             return View();
         }
@@ -46,6 +50,7 @@ namespace MvcApplication1.Controllers
             if (email == "admin@mail.example" && pass == "<ADMIN_PASSWORD>")
             {
                 Session["User"] = email;
+                Session["Admin"] = true;
                 return RedirectToAction("admin");
             }
             List<Login> list = db.Logins.ToList();
@@ -85,14 +90,16 @@ namespace MvcApplication1.Controllers
         public ActionResult account2()
         {
             string city = Request["city"];
-            var city1 = db.Cities.First(y => y.Name == city);
+            var city1 = db.Cities.FirstOrDefault(y => y.Name == city);
+            if (city1 == null) return HttpNotFound();
             return View(city1);
         }
 
         public ActionResult account3()
         {
             string city = Request["city"];
-            var city1 = db.Cities.First(y => y.Name == city);
+            var city1 = db.Cities.FirstOrDefault(y => y.Name == city);
+            if (city1 == null) return HttpNotFound();
             dynamic c = db.Cities.Find(city1.Id).Hotels.ToList();
             ViewBag.Hotel = c;
 
@@ -112,6 +119,7 @@ namespace MvcApplication1.Controllers
         public ActionResult login2() {
 
             Session["User"] = null;
+            Session["Admin"] = null;
             return RedirectToAction("index");
         }
 
@@ -127,6 +135,7 @@ namespace MvcApplication1.Controllers
         [HttpPost]
         public ActionResult Reserve(int id)
         {
+            if (Session["User"] == null) return RedirectToAction("login");
             Hotel hotel = db.Hotels.First(y => y.Id == id);
             string c = Request["capacity"];
             string type = Request["type"];
@@ -167,7 +176,7 @@ namespace MvcApplication1.Controllers
             Login user = db.Logins.First(s => (s.Email == u));
             
             cont.L_Id = user.Id;
-            cont.B_Id = bcode;
+            cont.B_Id = b.Id;
             cont.Name = name;
             cont.Email = email;
             cont.Telephone = tele;
@@ -212,7 +221,8 @@ namespace MvcApplication1.Controllers
                 return RedirectToAction("login");
             }
             string name = Request["city"];
-            var city = db.Cities.First(y => y.Name == name);
+            var city = db.Cities.FirstOrDefault(y => y.Name == name);
+            if (city == null) return HttpNotFound();
 
             var hotels = db.Cities.Find(city.Id).Hotels.ToList();
             return View(hotels);
@@ -231,6 +241,7 @@ namespace MvcApplication1.Controllers
         }
 
         public ActionResult Details() {
+            if (Session["User"] == null) return RedirectToAction("login");
             var v = Session["User"];
             Login l = db.Logins.First(y => y.Email == v);
             dynamic contact = db.Logins.Find(l.Id).Contacts.ToList();
@@ -285,7 +296,8 @@ namespace MvcApplication1.Controllers
         }
         public ActionResult Delete3(int id)
         {
-            Contact c = db.Contacts.First(y => y.Id == id);
+            string u = (string)Session["User"];
+            Contact c = db.Logins.First(y => y.Email == u).Contacts.First(y => y.Id == id);
             int x = c.B_Id;
             db.Contacts.Remove(c);
             db.SaveChanges();
@@ -302,6 +314,7 @@ namespace MvcApplication1.Controllers
             return RedirectToAction("Hotels");
         }
 
+        [HttpPost]
         public ActionResult Update(int id) {
             Hotel h = db.Hotels.First(y => y.Id == id);
             string name = Request["hname"];
