@@ -335,7 +335,7 @@ namespace MvcApplication1.Controllers
         public ActionResult Hotels() {
 
             dynamic city = db.Cities.ToList();
-            ViewBag.x = city;
+            ViewBag.City = city;
 
             return View(db.Hotels.ToList());
         }
