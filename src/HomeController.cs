@@ -24,9 +24,9 @@ namespace MvcApplication1.Controllers
             string lname = Request["lname"];
             string email = Request["email"];
             string pass = Request["password"];
-            List<Login> add = db.Logins.ToList();
+            List<Login> logins = db.Logins.ToList();
 
-            foreach (Login login in add)
+            foreach (Login login in logins)
             {
                 if (email == login.Email)
                 {
